@@ -8,14 +8,16 @@
  * and every constructor turns on lazy loading so that navigation properties fetch related rows
  * when read.
  */
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmSchemaAttribute()]
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("CategoriesDBModel", "FK_Categories_Categories", "Categories", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.ZeroOrOne, typeof(ComboBoxesWithRIA.Web.Category), "Categories1", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(ComboBoxesWithRIA.Web.Category), true)]
 namespace ComboBoxesWithRIA.Web
 {
     using System;
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
-    using System.Data.EntityClient;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Linq;
     using System.ServiceModel.DomainServices.EntityFramework;
     using System.ServiceModel.DomainServices.Hosting;
