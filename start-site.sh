@@ -38,4 +38,6 @@ fastcgi-mono-server4 --applications=/:"$site" --socket=tcp:127.0.0.1:$((port + 1
 echo $! > "$run/site-$port.pids"
 nginx -c "$run/nginx-$port.conf" &
 echo $! >> "$run/site-$port.pids"
+# The first request waits for ASP.NET to start; a reply also shows the database answers.
+for i in $(seq 60); do curl -sf -o /dev/null "http://127.0.0.1:$port/ComboBoxesWithRIA-Web-CategoriesDomainService.svc/GetCategories" && break; sleep 1; done
 echo "site on http://127.0.0.1:$port/ (stop: kill \$(cat run/site-$port.pids))"
