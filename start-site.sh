@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 port=${1:-8080}
-site=$PWD/001_ComboBoxesWithRIAWeb
+site=$PWD/ComboBoxesWithRIAWeb
 run=$PWD/run
 mkdir -p "$run"
 if ! mysqladmin ping >/dev/null 2>&1; then
